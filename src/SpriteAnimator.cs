@@ -97,7 +97,7 @@ namespace LowriderRhythm
             // Fades by 10 alpha per frame, clamped at zero so FromArgb never gets a negative
             // value; full fade takes 26 frames.
             foreach (var sprite in _fadeout)
-                sprite.Color = Color.FromArgb(sprite.Color.A - Math.Min(10, sprite.Color.A), sprite.Color);
+                sprite.Color = Color.FromArgb(sprite.Color.A - Math.Min(10, (int) sprite.Color.A), sprite.Color);
 
             foreach (var note in _notes)
             {
