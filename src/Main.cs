@@ -52,8 +52,9 @@ namespace LowriderRhythm
                     continue;
 
                 var result = SpriteAnimator.TryPopNote(arrow.Value);
-                StatTracker.Score += Points(result);
-                StatTracker.ScoreDelta.Enqueue(Points(result));
+                var points = Points(result);
+                StatTracker.Score += points;
+                StatTracker.ScoreDelta.Enqueue(points);
                 if (StatTracker.ScoreDelta.Count > 10)
                     StatTracker.ScoreDelta.Dequeue();
                 SpriteAnimator.ShowText(result.ToString());
