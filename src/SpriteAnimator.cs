@@ -26,24 +26,24 @@ namespace LowriderRhythm
         /// </summary>
         public static void AddNote(Direction dir)
         {
-            var buttonRes = UIMenu.GetScreenResolutionMantainRatio();
+            var res = UIMenu.GetScreenResolutionMantainRatio();
             var size = dir == Direction.Left || dir == Direction.Right ? new Size(64, 128) : new Size(128, 64);
 
-            _notes.Add(new MoveableSprite("mparrow", "mp_arrowxlarge", new Point((int) buttonRes.Width, (int) buttonRes.Height - Offset - (dir == Direction.Left || dir == Direction.Right ? 64 : 32)), size, (float) dir, Color.Gray)
+            _notes.Add(new MoveableSprite("mparrow", "mp_arrowxlarge", new Point((int) res.Width, (int) res.Height - Offset - (dir == Direction.Left || dir == Direction.Right ? 64 : 32)), size, (float) dir, Color.Gray)
             {
                 Duration = Tempo,
                 StartTime = DateTime.Now,
-                StartValue = buttonRes.Width,
-                Change = -buttonRes.Width
+                StartValue = res.Width,
+                Change = -res.Width
             });
         }
 
         public static NoteResult TryPopNote(Direction direction)
         {
-            var buttonRes = UIMenu.GetScreenResolutionMantainRatio();
+            var res = UIMenu.GetScreenResolutionMantainRatio();
             // A note is hittable only while its centre is within 64 units of the screen centre,
             // its heading matches, and it is fully opaque; fading notes are skipped.
-            MoveableSprite goodnote = _notes.FirstOrDefault(n => Math.Abs(n.Position.X + n.Size.Width/2 - buttonRes.Width/2) < 64 && n.Heading == direction && n.Color.A >= 255);
+            MoveableSprite goodnote = _notes.FirstOrDefault(n => Math.Abs(n.Position.X + n.Size.Width/2 - res.Width/2) < 64 && n.Heading == direction && n.Color.A >= 255);
 
             if (goodnote == null)
                 return NoteResult.Missed;
@@ -51,7 +51,7 @@ namespace LowriderRhythm
             _fadeout.Add(goodnote);
 
             bool horizontal = goodnote.Heading == Direction.Right || goodnote.Heading == Direction.Left;
-            Point pos = new Point(goodnote.Position.X - (horizontal ? 64 : 32), (int) buttonRes.Height - Offset - 100);
+            Point pos = new Point(goodnote.Position.X - (horizontal ? 64 : 32), (int) res.Height - Offset - 100);
             MoveableSprite correct = new MoveableSprite("mpinventory", "in_world_circle", pos, new Size(200, 200), 0, Color.DarkGray)
             {
                 StartTime = DateTime.Now,
@@ -66,7 +66,7 @@ namespace LowriderRhythm
 
             // Positive means the note is still right of centre. For example, a note centred 30
             // units right scores TooSoon, while one centred 10 right scores Perfect.
-            float dist = goodnote.Position.X + goodnote.Size.Width/2 - buttonRes.Width/2;
+            float dist = goodnote.Position.X + goodnote.Size.Width/2 - res.Width/2;
 
             if (dist > 20)
                 return NoteResult.TooSoon;
