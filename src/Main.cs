@@ -6,7 +6,7 @@ namespace LowriderRhythm
 {
     public class Main : Script
     {
-        private static readonly Dictionary<Control, Direction> Arrows = new Dictionary<Control, Direction>
+        private static readonly Dictionary<Control, Direction> _arrows = new Dictionary<Control, Direction>
         {
             {Control.FrontendRight, Direction.Right},
             {Control.FrontendDown, Direction.Down},
@@ -46,7 +46,7 @@ namespace LowriderRhythm
                 _notesToCome--;
             }
 
-            foreach (var arrow in Arrows)
+            foreach (var arrow in _arrows)
             {
                 if (!Game.IsControlJustPressed(0, arrow.Key))
                     continue;
